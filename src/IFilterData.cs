@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IFilterData
+{
+    bool Test(GameObject gameObject);
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface ITickable
+{
+    void Tick();
+
+    void Stop();
+
+    bool HasEnded();
+}
