@@ -138,13 +138,15 @@ namespace UnityEngine
             var messages = new List<Action>();
             for (int i = 0; i < colliders.Count; i++)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                if (!moving.Contains(colliders[i].gameObject)) continue;
+                for (int j = 0; j < colliders.Count; j++)
                 {
                     BoxCollider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || ignored.Contains((a, b))) continue;
-                    if (!moving.Contains(a.gameObject) && !moving.Contains(b.gameObject)) continue;
+                    // A pair of two moving bodies is met twice; it counts once, from its first.
+                    if (a.gameObject == b.gameObject || (j < i && moving.Contains(b.gameObject)) || ignored.Contains((a, b))) continue;
                     if (!a.Overlaps(b)) continue;
                     now.Add((a, b));
+                    now.Add((b, a));
                     bool began = !contacts.Contains((a, b));
                     if (a.isTrigger || b.isTrigger)
                     {
