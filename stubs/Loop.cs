@@ -55,6 +55,7 @@ namespace UnityEngine
                 obj.destroyed = true;
                 if (obj is GameObject g)
                 {
+                    foreach (GameObject child in GameObject.Descendants(g, true)) child.destroyed = true;
                     if (g.transform.parent == null) GameObject.roots.Remove(g); else g.transform.parent.children.Remove(g.transform);
                 }
                 else if (obj is Component c && c.gameObject != null)
@@ -68,7 +69,7 @@ namespace UnityEngine
         /// <summary>Drops every object, as a new scene would.</summary>
         public static void Clear()
         {
-            foreach (GameObject g in GameObject.roots) g.destroyed = true;
+            foreach (GameObject g in GameObject.roots.SelectMany(root => GameObject.Descendants(root, true)).ToList()) g.destroyed = true;
             GameObject.roots.Clear();
             destroyQueue.Clear();
             coroutines.Clear();
@@ -90,6 +91,9 @@ namespace UnityEngine
             float wait = routine.Current is WaitForSeconds w ? w.seconds : 0;
             coroutines.Add((routine, Time.time + wait));
         }
+
+        /// <summary>The objects at the top of the tree.</summary>
+        public static List<GameObject> Roots() => GameObject.roots.ToList();
 
         internal static IEnumerable<GameObject> ActiveObjects()
         {
