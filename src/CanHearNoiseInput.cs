@@ -48,6 +48,6 @@ public class CanHearNoiseInput : InputNeuron {
 
 		public override void PopulateRandom () {
             base.PopulateRandom();
-            int randomNoise = UnityEngine.Random.Range (0, 7);
+            pitch = UnityEngine.Random.Range (0, 7);
         }
 }

@@ -141,8 +141,9 @@ public abstract class EntityObject : MonoBehaviour, ICTGameObject {
 			WorldEvent worldEvent = new WorldEvent( "TILE_STAY", this );
 			worldEvent.tileObject = tile;
 			worldEvent.colider2d = colider2d;
-			// Stay contacts are passed to the tile only; no listener is invoked here.
+			// Stay contacts are passed to the tile, then to the stay listeners.
 			worldEvent.tileObject.EntityStay( worldEvent );
+			onStayTile.Invoke( worldEvent );
 		}
 	}
 
@@ -151,7 +152,7 @@ public abstract class EntityObject : MonoBehaviour, ICTGameObject {
 		if ( entity ) {
 			WorldEvent worldEvent = new WorldEvent( "ENTITY_ENTER", this );
 			worldEvent.entityObject = entity;
-			worldEvent.tileObject.EntityEnter( worldEvent );
+			onTouchEntity.Invoke( worldEvent );
 			onWorldEvent.Invoke( worldEvent );
 		}
 

@@ -15,7 +15,7 @@ public class HealthInput : InputNeuron {
                 return;
             }
 
-            _lastValue = bot.entity.health / 100 * 2 - 1;
+            _lastValue = bot.entity.health / 100f * 2 - 1;
             
 	}
 

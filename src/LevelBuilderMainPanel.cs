@@ -213,7 +213,7 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
 
     /// <summary>
     /// This method needs a selected palette button; with none selected, the switch dereferences
-    /// null. For entities, the raw screen position of the press is passed to AddEntity, and the new
+    /// null. For entities, the press's screen position is converted to world space for AddEntity, and the new
     /// object must carry an EntityObject component. For tiles, one board tile is added at the x and
     /// y of each preview object. This means that if no Update ran during the press, no preview
     /// exists and nothing is placed.
@@ -226,7 +226,7 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
 
             case "entity":
                 string objectName = GameManager.instance.menuManager.levelBuilderSidebar.levelBuilderGameObjectSelectButton.gameObjectPrefab.name;
-                go = GameManager.instance.boardManager.AddEntity(objectName, new Vector3(dragStartPos.x, dragStartPos.y, 0));
+                go = GameManager.instance.boardManager.AddEntity(objectName, Camera.main.ScreenToWorldPoint(new Vector3(dragStartPos.x, dragStartPos.y, 0)));
                 GameManager.instance.AddEntityToList(go.GetComponent<EntityObject>());
                 break;
 

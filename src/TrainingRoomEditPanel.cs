@@ -32,6 +32,7 @@ public class TrainingRoomEditPanel : MonoBehaviour
         if(GameManager.instance.trainingRoomData == null)
         {
             GameManager.instance.trainingRoomData = GameManager.instance.chaosTrainerData.CreateTraingingRoom(nameSanatized, name);
+            SetupTemplate(GameManager.instance.trainingRoomData);
         } else
         {
             GameManager.instance.trainingRoomData.name = name;
