@@ -2,7 +2,8 @@
  * One bot's mind across its bodies: its net, biology, memory, fitness and species. Attach gives
  * it a body and listens to that body's world events, which are kept for one tick and scored by
  * the fitness controller. Each tick ages the bot, records the body's position, runs the net
- * (inputs evaluate, hidden layers then outputs take their weighted sums, outputs act) and kills a
+ * (inputs evaluate, hidden layers then outputs take their weighted sums, the outputs that
+ * links feed act) and kills a
  * body that has outlived its lifespan.
  */
 using System.Collections.Generic;
@@ -126,7 +127,12 @@ public class BotController
         }
         foreach (OutputNeuron outputNeuron in nNet.outputNeurons.Values)
         {
-            outputNeuron.Execute(outputNeuron.Activate());
+            float score = outputNeuron.Activate();
+            // An output that no enabled link feeds is not wired into the net and does not act.
+            if (outputNeuron.dependencies.Exists(d => d.enabled))
+            {
+                outputNeuron.Execute(score);
+            }
         }
 
         // Rules such as KeepMovingFitnessRule look at the bot once a tick as well.
