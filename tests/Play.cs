@@ -12,9 +12,13 @@ public class Play : IDisposable
 {
     public readonly string dataPath = Path.Combine(Path.GetTempPath(), "play_" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>All the program prints, its own logs and the actions' answers.</summary>
+    public readonly StringWriter log = new StringWriter();
+
     public Play()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        Console.SetOut(log);
         CTBrainMaker.STATIC_brainMakerConfigData = new BrainMakerConfigData();
         Start();
     }
@@ -24,16 +28,26 @@ public class Play : IDisposable
     {
         Scene.Build();
         Do("frames 31");
+        Assert.True(Find("Canvas/mainMenuPanel").activeSelf);
     }
 
+    /// <summary>Acts, and fails if the program printed an exception meanwhile.</summary>
     public string Do(params string[] lines)
     {
-        string output = "";
+        string output = Try(lines);
+        Assert.DoesNotContain("Exception", output);
+        return output;
+    }
+
+    /// <summary>Acts, and returns what the program printed meanwhile.</summary>
+    public string Try(params string[] lines)
+    {
+        int from = log.GetStringBuilder().Length;
         foreach (string line in lines)
         {
-            output += Actions.Do(line);
+            Console.Write(Actions.Do(line));
         }
-        return output;
+        return log.ToString().Substring(from);
     }
 
     public GameObject Find(string path) => Actions.Find(path);
@@ -70,15 +84,15 @@ public class Play : IDisposable
 
     /// <summary>
     /// A new template room with a spawn tile at 2, 2, saved and running quick generations: two bots
-    /// a generation, each living one second.
+    /// a generation, each living one second unless told otherwise.
     /// </summary>
-    public void RunNewRoom(string name, int minSpeciesCount = 1)
+    public void RunNewRoom(string name, int minSpeciesCount = 1, float lifespanSeconds = 1)
     {
         NewRoom(name);
         Do("click Canvas/trainingRoomListPanel/contentPanel/0/trainingRoomSingleEditButton");
         Place(3, 2, 2);
         Do("click Canvas/levelBuilderSidebar/levelBuilderSaveButton");
-        Game.fitnessManager.simDurationSeconds = 1;
+        Game.fitnessManager.simDurationSeconds = lifespanSeconds;
         Game.fitnessManager.maxBotCount = 2;
         Game.fitnessManager.fitnessManagerConfigData.maxSpawnCountPerGeneration = 2;
         Game.fitnessManager.fitnessManagerConfigData.minSpeciesCount = minSpeciesCount;
