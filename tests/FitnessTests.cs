@@ -33,7 +33,7 @@ public class FitnessTests : Play
         Assert.Equal(2, Game.fitnessManager.spawnCountThisGeneration);
         Assert.Equal(0, Game.fitnessManager.currentGeneration);
 
-        RunToGeneration(1, 300);
+        RunToGeneration(1);
         Assert.Equal(2, Game.fitnessManager.globalLeaderBoard.storedStats.Count);
         Assert.All(Game.speciesManager.species.Values, s => Assert.Equal(1, s.speciesAge));
         Do("frames 2");

@@ -16,17 +16,34 @@ public class NetTests : Play
 
     static string Json(NNet nNet) => JsonConvert.SerializeObject(nNet.GetSerializer());
 
+    /// <summary>Leaves the brain settings one kind of mutation.</summary>
+    static void Only(System.Action<BrainMakerConfigData> set)
+    {
+        BrainMakerConfigData config = CTBrainMaker.STATIC_brainMakerConfigData;
+        config.adjustNeuronDepWeightChance = config.addNewNeuronDepChance = config.setNewNeuronDepWeightChance = 0;
+        config.addNewNeuronChance = config.adjustBiasNeuronChance = config.toggleNeuronDepEnabledChance = 0;
+        set(config);
+        config.RefreshOdds();
+    }
+
+    /// <summary>Splits one of the net's links.</summary>
+    static void AddHiddenNeuron(NNet nNet)
+    {
+        Only(c => c.addNewNeuronChance = 1);
+        BrainMaker brainMaker = CTBrainMaker.GenerateBrain();
+        for (int i = 0; i < 50 && nNet.hiddenNeuronLayers.Count == 0; i++)
+        {
+            brainMaker.Mutate(nNet);
+        }
+    }
+
     [Fact]
     public void ANetSurvivesItsDataWithItsNeuronTypesValuesAndLinks()
     {
         NNet nNet = NewNet();
-        BrainMaker brainMaker = CTBrainMaker.GenerateBrain();
-        brainMaker.SetParentBotController1(new BotController("parent"));
-        CTBrainMaker.STATIC_brainMakerConfigData.addNewNeuronChance = 1000;
-        CTBrainMaker.STATIC_brainMakerConfigData.RefreshOdds();
-        brainMaker.Mutate(nNet);
+        AddHiddenNeuron(nNet);
 
-        NNet parsed = brainMaker.ParseNNetData(JsonConvert.DeserializeObject<NNetData>(Json(nNet)));
+        NNet parsed = CTBrainMaker.GenerateBrain().ParseNNetData(JsonConvert.DeserializeObject<NNetData>(Json(nNet)));
 
         Assert.Equal(Json(nNet), Json(parsed));
         Assert.Equal(nNet.neurons.Values.Select(n => n.GetType()), parsed.neurons.Values.Select(n => n.GetType()));
@@ -67,34 +84,20 @@ public class NetTests : Play
     [Fact]
     public void AMutationDrawnByTheOddsChangesTheNetAsNamed()
     {
-        BrainMakerConfigData config = CTBrainMaker.STATIC_brainMakerConfigData;
         BrainMaker brainMaker = CTBrainMaker.GenerateBrain();
-        void only(System.Action<BrainMakerConfigData> set)
-        {
-            config.adjustNeuronDepWeightChance = config.addNewNeuronDepChance = config.setNewNeuronDepWeightChance = 0;
-            config.addNewNeuronChance = config.adjustBiasNeuronChance = config.toggleNeuronDepEnabledChance = 0;
-            set(config);
-            config.RefreshOdds();
-        }
-
         NNet nNet = NewNet();
-        NeuronDep neuronDep = nNet.GetNeuronDeps()[0];
-        only(c => c.addNewNeuronChance = 1);
-        for (int i = 0; i < 20 && nNet.hiddenNeuronLayers.Count == 0; i++)
-        {
-            brainMaker.Mutate(nNet);
-        }
+        AddHiddenNeuron(nNet);
         HiddenNeuron hidden = nNet.hiddenNeuronLayers[0].Values.Single();
         NeuronDep split = nNet.GetNeuronDeps().Single(d => !d.enabled);
         Assert.Same(split.depNeuron, hidden.dependencies.Single().depNeuron);
         Assert.Contains(nNet.GetNeuronDeps(), d => d.depNeuron == hidden && d.weight == split.weight);
 
-        only(c => c.toggleNeuronDepEnabledChance = 1);
+        Only(c => c.toggleNeuronDepEnabledChance = 1);
         int disabled = nNet.GetNeuronDeps().Count(d => !d.enabled);
         brainMaker.Mutate(nNet);
         Assert.Equal(1, System.Math.Abs(nNet.GetNeuronDeps().Count(d => !d.enabled) - disabled));
 
-        only(c => c.adjustBiasNeuronChance = 1);
+        Only(c => c.adjustBiasNeuronChance = 1);
         BiasInput bias = nNet.neurons.Values.OfType<BiasInput>().Single();
         List<float> weights = new List<float>();
         for (int i = 0; i < 10; i++)
@@ -113,10 +116,7 @@ public class NetTests : Play
         Do("frames 2");
         BotController[] parents = Game.botManager.bots.Values.Take(2).ToArray();
         parents[1].nNet = CTBrainMaker.GenerateBrain().ParseNNetData(parents[0].nNet.GetSerializer());
-        BrainMaker brainMaker = CTBrainMaker.GenerateBrain();
-        CTBrainMaker.STATIC_brainMakerConfigData.addNewNeuronChance = 1000;
-        CTBrainMaker.STATIC_brainMakerConfigData.RefreshOdds();
-        brainMaker.Mutate(parents[1].nNet);
+        AddHiddenNeuron(parents[1].nNet);
         parents[0].botFitnessController.cumulativeScore = 5;
 
         BreedAction breedAction = new BreedAction();

@@ -99,14 +99,17 @@ public class Play : IDisposable
         Do("click Canvas/menuBarPanel/togglePlayButton");
     }
 
-    /// <summary>Runs frames until the generation is reached, failing past the frame limit.</summary>
-    public void RunToGeneration(int generation, int maxFrames = 3000)
+    /// <summary>
+    /// Runs frames until the generation is reached, before its first bot spawns; fails past the
+    /// frame limit.
+    /// </summary>
+    public void RunToGeneration(int generation)
     {
-        for (int i = 0; i < maxFrames && Game.fitnessManager.currentGeneration < generation; i += 30)
+        for (int i = 0; i < 5000 && Game.fitnessManager.currentGeneration < generation; i++)
         {
-            Do("frames 30");
+            Do("frames 1");
         }
-        Assert.True(Game.fitnessManager.currentGeneration >= generation, "generation " + Game.fitnessManager.currentGeneration);
+        Assert.Equal(generation, Game.fitnessManager.currentGeneration);
     }
 
     public void Dispose()

@@ -17,7 +17,7 @@ public class RunJobTests : Play
         Assert.All(Game.botManager.bots.Values, b => Assert.Equal(new Vector2(2, 2), b.debugPositionTracking[0][0]));
         Assert.Equal(2, Game.speciesManager.species.Count);
 
-        RunToGeneration(3, 600);
+        RunToGeneration(3);
         Do("frames 2");
         Assert.True(Game.botManager.bots.Count <= 2);
         Assert.Contains(Game.botManager.bots.Values, b => b.nNet.generation > 0);

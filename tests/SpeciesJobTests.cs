@@ -1,0 +1,128 @@
+// Jobs 12 to 15 and 17: the left menu's species list, stats, breeding, save states and exit.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SpeciesJobTests : Play
+{
+    const string left = "Canvas/mainMenuBarLeftPanel/";
+
+    /// <summary>A run of two species, each with a scored bot, one generation in.</summary>
+    void RunTwoSpecies()
+    {
+        RunNewRoom("Species", 2);
+        RunToGeneration(1);
+        Do("click Canvas/menuBarPanel/mainMenuBarLeftButton");
+    }
+
+    [Fact]
+    public void TheSpeciesListRanksSpeciesShowsOneAndLeadsToItsBots()
+    {
+        RunTwoSpecies();
+        Game.Pause();
+        Do("click " + left + "speciesListShowButton");
+        const string list = "Canvas/speciesListPanel/speciesListSelectScrollViewGameObject/contentPanel/";
+        SpeciesObject best = Game.speciesManager.lastGenerationSpeciesFitnessSortingBlock.storedStats[0].speciesObject;
+        Assert.Equal(best.id, Text(list + "0/speciesNameText"));
+
+        Do("click " + list + "0");
+        Assert.Equal(best.id, Text("Canvas/speciesListPanel/speciesNameText"));
+        Assert.Equal("Species Age:1", Text("Canvas/speciesListPanel/specieAgeText"));
+        Assert.Contains("Last High Score: " + best.lastHighScore, Text("Canvas/speciesListPanel/scoreInfoText"));
+
+        Do("click Canvas/speciesListPanel/botListScrollView/contentPanel/0");
+        Assert.True(Find("Canvas/botDetailPanel").activeSelf);
+        Assert.Equal(best.id, Text("Canvas/botDetailPanel/botSpeciesText"));
+    }
+
+    [Fact]
+    public void TheStatsDrawALinePerSpeciesHighScoreStepAndTheZeroLine()
+    {
+        RunTwoSpecies();
+        RunToGeneration(3);
+        Game.Pause();
+        Do("click " + left + "speciesStatsShowButton");
+        Transform panel = Find("Canvas/speciesStatsPanel").transform;
+        int steps = Game.speciesManager.species.Values.Sum(s => s.historicalHighScores.Count - 1);
+        Assert.True(steps > 0);
+        Assert.Equal(steps + 1, Enumerable.Range(0, panel.childCount).Count(i => panel.GetChild(i).name == "Image(Clone)"));
+        Assert.Equal(Game.speciesManager.species.Count, Find("Canvas/speciesStatsPanel/speciesObjectListSelect/contentPanel").transform.childCount);
+    }
+
+    [Fact]
+    public void BreedingShowsTwoParentsGenesSideBySideScrolledTogetherAndBreedsAChild()
+    {
+        RunTwoSpecies();
+        Do("click " + left + "botBreedingPanelShowButton");
+        BotBreedingPanel panel = Game.menuManager.botBreedingPanel;
+        BotController[] parents = panel.breedAction.parentBots.Values.Select(p => p.botController).ToArray();
+        Assert.Equal(parents[0].id + " " + parents[0].speciesObject.id, Text("Canvas/botBreedingPanel/parent1NameText"));
+        Assert.NotEqual(parents[0].speciesObject, parents[1].speciesObject);
+        int genes = panel.breedAction.innovationGenomes.Count;
+        Assert.Equal(genes, panel.childScrollViewContent.childCount);
+        Assert.Equal(genes, panel.parent2ScrollViewContent.childCount);
+        var genomes = panel.breedAction.innovationGenomes.Values.ToList();
+        Color ColorInFirstParentsList(int carrier) => panel.parent1ScrollViewContent.GetChild(genomes.FindIndex(g => g.parentIndexs.SequenceEqual(new[] { carrier }))).GetComponent<Image>().color;
+        Assert.Equal(Color.green, ColorInFirstParentsList(0));
+        Assert.Equal(Color.red, ColorInFirstParentsList(1));
+
+        panel.parent1ScrollViewContent.localPosition = new Vector3(0, 40);
+        panel.scrollRect1.onValueChanged.Invoke(new Vector2(0, 0.5f));
+        Assert.Equal(new Vector3(0, 40), panel.childScrollViewContent.localPosition);
+        Assert.Equal(new Vector3(0, 40), panel.parent2ScrollViewContent.localPosition);
+
+        BotController best = parents.OrderByDescending(p => p.botFitnessController.cumulativeScore).First();
+        string output = Do("click Canvas/botBreedingPanel/breedButton");
+        Assert.Contains(best.speciesObject.id + " - ", output);
+        Assert.Contains(best.id + " - ", output);
+    }
+
+    [Fact]
+    public void ASaveStateIsWrittenListedAndLoadedBack()
+    {
+        RunTwoSpecies();
+        string[] species = Game.speciesManager.species.Keys.ToArray();
+        Do("click " + left + "trainingRoomSaveStateButton",
+            "type Canvas/trainingRoomStateManagmentPanel/saveNameInputField first",
+            "click Canvas/trainingRoomStateManagmentPanel/saveButton");
+        Assert.True(File.Exists(Path.Combine(Game.trainingRoomData.saveStateDir, "first", "save_state.json")));
+
+        Do("click Canvas/menuBarPanel/mainMenuBarLeftButton", "click " + left + "trainingRoomSaveStateButton");
+        Assert.Equal("first", Text("Canvas/trainingRoomStateManagmentPanel/contentPanel/0/Label"));
+        Do("click Canvas/trainingRoomStateManagmentPanel/contentPanel/0");
+        Assert.Equal(species, Game.speciesManager.species.Keys);
+        Assert.All(Game.speciesManager.species.Values, s => Assert.NotEmpty(s.fitnessSortingBlock.storedStats));
+    }
+
+    [Fact]
+    public void ALoadedSaveStatesSpeciesBreedAgain()
+    {
+        RunTwoSpecies();
+        Game.SaveStateData("again");
+        Game.LoadStateData(TrainingRoomSaveStateData.LoadFromLocal(Game.trainingRoomData.saveStateDir + "/again"));
+        BotController[] kept = Game.speciesManager.species.Values.SelectMany(s => s.fitnessSortingBlock.GetBotControllers()).ToArray();
+
+        for (int i = 0; i < 90 && Game.botManager.bots.Count == 0; i++)
+        {
+            Do("frames 1");
+        }
+        Assert.NotEmpty(Game.botManager.bots);
+        Assert.All(Game.botManager.bots.Values, b => Assert.Contains(b.nNet.neurons.Values, n => kept.Any(k => k.id == n.origenNNetId)));
+        Assert.All(Game.botManager.bots.Values, b => Assert.Equal(1, b.nNet.generation));
+    }
+
+    [Fact]
+    public void ExitClearsEverythingAndShowsTheMainMenu()
+    {
+        RunTwoSpecies();
+        Do("click " + left + "exitButton");
+        Assert.True(Find("Canvas/mainMenuPanel").activeSelf);
+        Assert.False(Find("Canvas/menuBarPanel").activeSelf);
+        Assert.Equal(0, Find("Board").transform.childCount);
+        Assert.Empty(Game.botManager.bots);
+        Assert.Empty(Game.speciesManager.species);
+        Assert.Equal(GameManager.GameMode.PAUSED, Game.gameMode);
+    }
+}
