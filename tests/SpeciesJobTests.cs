@@ -84,6 +84,7 @@ public class SpeciesJobTests : Play
     {
         RunTwoSpecies();
         string[] species = Game.speciesManager.species.Keys.ToArray();
+        int[] kept = Game.speciesManager.species.Values.Select(s => s.fitnessSortingBlock.storedStats.Count).ToArray();
         Do("click " + left + "trainingRoomSaveStateButton",
             "type Canvas/trainingRoomStateManagmentPanel/saveNameInputField first",
             "click Canvas/trainingRoomStateManagmentPanel/saveButton");
@@ -93,7 +94,8 @@ public class SpeciesJobTests : Play
         Assert.Equal("first", Text("Canvas/trainingRoomStateManagmentPanel/contentPanel/0/Label"));
         Do("click Canvas/trainingRoomStateManagmentPanel/contentPanel/0");
         Assert.Equal(species, Game.speciesManager.species.Keys);
-        Assert.All(Game.speciesManager.species.Values, s => Assert.NotEmpty(s.fitnessSortingBlock.storedStats));
+        Assert.Equal(kept, Game.speciesManager.species.Values.Select(s => s.fitnessSortingBlock.storedStats.Count));
+        Assert.Contains(kept, k => k > 0);
     }
 
     [Fact]
