@@ -48,7 +48,7 @@ namespace UnityEngine
         }
 
         /// <summary>Carries out the destroys asked for during the frame.</summary>
-        public static void EndOfFrame()
+        static void EndOfFrame()
         {
             foreach (Object obj in destroyQueue.ToList())
             {
@@ -137,9 +137,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
 

@@ -162,17 +162,13 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random();
+        static readonly System.Random random = new System.Random();
 
         /// <summary>A whole number from min up to, not including, max.</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
 
         /// <summary>A number from min to max, both included.</summary>
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
-
-        public static float value => (float)random.NextDouble();
-
-        public static void InitState(int seed) { random = new System.Random(seed); }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
