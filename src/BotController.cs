@@ -2,9 +2,8 @@
  * One bot's mind across its bodies: its net, biology, memory, fitness and species. Attach gives
  * it a body and listens to that body's world events, which are kept for one tick and scored by
  * the fitness controller. Each tick ages the bot, records the body's position, runs the net
- * (inputs evaluate, hidden layers then outputs take their weighted sums, the outputs that
- * links feed act) and kills a
- * body that has outlived its lifespan.
+ * (inputs evaluate, hidden layers then outputs take their weighted sums, and the outputs that
+ * links feed act) and kills a body that has outlived its lifespan.
  */
 using System.Collections.Generic;
 using UnityEngine;

@@ -6,7 +6,7 @@
  *   toggle PATH on|off    sets the Toggle
  *   pick PATH N           chooses option N of the Dropdown
  *   press PATH X Y        presses the mouse at screen point X Y over PATH
- *   drag X Y              moves the held mouse
+ *   drag X Y              moves the held mouse (a held scroll view scrolls with it)
  *   release PATH X Y      lets the mouse go over PATH
  *   scroll D              turns the wheel for the next frame
  *   show [PATH]           prints the active objects under PATH, or every root
@@ -70,9 +70,12 @@ public static class Actions
         }
         if (verb == "drag")
         {
+            Vector3 from = Input.mousePosition;
             Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]));
             if (pressed != null)
             {
+                PointerEventData drag = new PointerEventData { position = Input.mousePosition, delta = Input.mousePosition - from };
+                Handle<IDragHandler>(pressed, h => h.OnDrag(drag));
                 EngineLoop.SendToAll(pressed, "OnMouseDrag");
             }
             return "";

@@ -154,7 +154,9 @@ public static class Scene
             {
                 GameObject scrollView = Make(field.Name.Replace("Content", ""), script.transform, true, typeof(ScrollRect));
                 GameObject viewport = Make("Viewport", scrollView.transform, true);
-                field.SetValue(script, Make(field.Name, viewport.transform, true).transform);
+                RectTransform content = (RectTransform)Make(field.Name, viewport.transform, true).transform;
+                scrollView.GetComponent<ScrollRect>().content = content;
+                field.SetValue(script, content);
             }
             else if (type == typeof(Transform))
             {

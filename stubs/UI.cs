@@ -39,6 +39,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position;
+        public Vector2 delta;
     }
 
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
@@ -46,6 +47,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -109,11 +111,20 @@ namespace UnityEngine.UI
         public int value;
     }
 
-    public class ScrollRect : MonoBehaviour
+    public class ScrollRect : MonoBehaviour, UnityEngine.EventSystems.IDragHandler
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
+        public RectTransform content;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+
+        /// <summary>A drag moves the content up or down with the pointer.</summary>
+        public void OnDrag(UnityEngine.EventSystems.PointerEventData eventData)
+        {
+            if (content == null) return;
+            content.localPosition = content.localPosition + new Vector3(0, eventData.delta.y);
+            onValueChanged.Invoke(new Vector2(0, content.localPosition.y));
+        }
     }
 }
 

@@ -68,8 +68,7 @@ public class SpeciesJobTests : Play
         Assert.Equal(Color.green, ColorInFirstParentsList(0));
         Assert.Equal(Color.red, ColorInFirstParentsList(1));
 
-        panel.parent1ScrollViewContent.localPosition = new Vector3(0, 40);
-        panel.scrollRect1.onValueChanged.Invoke(new Vector2(0, 0.5f));
+        Do("press Canvas/botBreedingPanel/parent1ScrollView 400 300", "drag 400 340", "release Canvas/botBreedingPanel/parent1ScrollView 400 340");
         Assert.Equal(new Vector3(0, 40), panel.childScrollViewContent.localPosition);
         Assert.Equal(new Vector3(0, 40), panel.parent2ScrollViewContent.localPosition);
 
