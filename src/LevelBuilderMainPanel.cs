@@ -21,8 +21,8 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
     /// </summary>
     public bool mouseIsDown;
     /// <summary>
-    /// Stored in screen pixels, not world units; it is converted to world space only when the
-    /// preview is drawn.
+    /// Stored in screen pixels, not world units; it is converted to world space when the preview
+    /// is drawn or an entity is placed.
     /// </summary>
     public Vector2 dragStartPos;
     public Vector2 lastPreviewVector = new Vector2();
@@ -213,7 +213,7 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
 
     /// <summary>
     /// This method needs a selected palette button; with none selected, the switch dereferences
-    /// null. For entities, the press's screen position is converted to world space for AddEntity, and the new
+    /// null. For entities, the press's screen position, in world space, is passed to AddEntity, and the new
     /// object must carry an EntityObject component. For tiles, one board tile is added at the x and
     /// y of each preview object. This means that if no Update ran during the press, no preview
     /// exists and nothing is placed.
