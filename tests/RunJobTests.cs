@@ -91,9 +91,11 @@ public class RunJobTests : Play
         Assert.Contains(Enumerable.Range(0, tiles.childCount).Select(i => tiles.GetChild(i).GetComponent<TileObject>()), t => t != null && t.GetComponent<SpriteRenderer>().color != Color.white);
 
         float size = Camera.main.orthographicSize;
+        GameObject line = Enumerable.Range(0, board.childCount).Select(i => board.GetChild(i).gameObject).First(g => g.name == "Image(Clone)");
         Do("scroll 1");
         Assert.Equal(size - 1, Camera.main.orthographicSize);
         Do("frames 1");
+        Assert.True(line == null);
         Assert.Equal(links, Enumerable.Range(0, board.childCount).Count(i => board.GetChild(i).name == "Image(Clone)"));
     }
 }
