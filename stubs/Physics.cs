@@ -101,7 +101,7 @@ namespace UnityEngine
             if (m == 0) return hit;
             direction = direction * (1 / m);
             float best = float.MaxValue;
-            foreach (BoxCollider2D box in Colliders())
+            foreach (BoxCollider2D box in Colliders(EngineLoop.ActiveObjects()))
             {
                 float at = box.RayDistance(origin, direction, distance);
                 if (at >= 0 && at < best) { best = at; hit.collider = box; }
@@ -115,14 +115,15 @@ namespace UnityEngine
             contacts.Clear();
         }
 
-        static List<BoxCollider2D> Colliders()
+        static List<BoxCollider2D> Colliders(IEnumerable<GameObject> objects)
         {
-            return EngineLoop.ActiveObjects().SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => !c.IsDead).ToList();
+            return objects.SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => !c.IsDead).ToList();
         }
 
         internal static void Step(float dt)
         {
-            var bodies = EngineLoop.ActiveObjects().SelectMany(g => g.components.OfType<Rigidbody2D>()).Where(b => !b.IsDead).ToList();
+            IEnumerable<GameObject> objects = EngineLoop.ActiveObjects();
+            var bodies = objects.SelectMany(g => g.components.OfType<Rigidbody2D>()).Where(b => !b.IsDead).ToList();
             foreach (Rigidbody2D body in bodies)
             {
                 if (body.bodyType == RigidbodyType2D.Static) continue;
@@ -132,7 +133,7 @@ namespace UnityEngine
                 if (body.angularVelocity != 0) body.rotation += body.angularVelocity * dt;
             }
 
-            List<BoxCollider2D> colliders = Colliders();
+            List<BoxCollider2D> colliders = Colliders(objects);
             var moving = new HashSet<GameObject>(bodies.Select(b => b.gameObject));
             var now = new HashSet<(Collider2D, Collider2D)>();
             var messages = new List<Action>();
