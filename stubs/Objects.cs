@@ -56,6 +56,8 @@ namespace UnityEngine
             {
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             }
+            // The copied transform fields carry the original's parent; a clone starts as a root.
+            clone.transform.parent = null;
             clone.name = source.name + "(Clone)";
             clone.transform.position = position;
             clone.transform.rotation = rotation;
