@@ -94,7 +94,7 @@ public class BotManager : MonoBehaviour
 
             if (newBotController.entity != null)
             {
-                Destroy(newBotController.entity);
+                Destroy(newBotController.entity.gameObject);
                 newBotController.entity = null;
             }
 

@@ -54,10 +54,11 @@ public class RunJobTests : Play
         Do("click " + detail + "respawnButton");
         Assert.NotSame(body, bot.entity);
         Assert.Equal(2, bot.debugPositionTracking.Count);
+        Transform board = Find("Board").transform;
+        Assert.Single(Enumerable.Range(0, board.childCount), i => board.GetChild(i).name == bot.id);
 
         Do("click " + detail + "backButton");
         Assert.True(Find("Canvas/botListPanel").activeSelf);
-        Transform board = Find("Board").transform;
         int bodyIndex = Enumerable.Range(0, board.childCount).First(i => board.GetChild(i).gameObject == bot.entity.gameObject);
         Do("press Board/" + bodyIndex + " 0 0");
         Assert.True(Find("Canvas/botDetailPanel").activeSelf);
