@@ -34,7 +34,8 @@ public class BoardManager : MonoBehaviour
 
     /// <summary>
     /// Needs trainingRoomData and boardGameObject to be set first. Tiles go through AddTile so they
-    /// enter the grid, while entities are instantiated directly and are not tracked here.
+    /// enter the grid, while entities are instantiated directly and handed to the game manager's
+    /// entity list, which a save writes.
     /// </summary>
     private void BoardSetup()
     {
@@ -51,6 +52,7 @@ public class BoardManager : MonoBehaviour
             var newGameObject = Instantiate(entityPrefab, new Vector3(entityData.x, entityData.y), Quaternion.identity);
             var entityObject = newGameObject.GetComponent<EntityObject>();
             newGameObject.transform.SetParent(boardHolder);
+            GameManager.instance.AddEntityToList(entityObject);
         }
     }
 

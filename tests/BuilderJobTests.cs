@@ -44,6 +44,11 @@ public class BuilderJobTests : Play
         Assert.Equal(6, saved.tiles.Count(t => t.type == "WaypointTile"));
         Assert.Equal(81, saved.tiles.Count);
         Assert.Equal("WoodenBox", saved.entities.Single().type);
+
+        // Opened again and saved at once, the room keeps the entity it loaded.
+        Start();
+        Do("click Canvas/mainMenuPanel/TrainingRoomsButton", "click Canvas/trainingRoomListPanel/contentPanel/0/trainingRoomSingleEditButton", "click Canvas/levelBuilderSidebar/levelBuilderSaveButton");
+        Assert.Equal("WoodenBox", TrainingRoomData.LoadFromLocal(Game.trainingRoomData.fileLoc).entities.Single().type);
     }
 
     [Fact]
