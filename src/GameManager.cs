@@ -281,8 +281,9 @@ public class GameManager : MonoBehaviour {
 
     public void LoadStateData(TrainingRoomSaveStateData trainingRoomSaveStateData) {
         // Restoring replaces rather than merges: the board, bots and species are all cleared
-        // first.
+        // first, then the room's board is laid again.
         DestroyEverything();
+        boardManager.SetupScene(trainingRoomData);
 
         foreach (SpeciesData speciesData in trainingRoomSaveStateData.species) {
             SpeciesObject species = new SpeciesObject(speciesData.id);
@@ -296,8 +297,8 @@ public class GameManager : MonoBehaviour {
     }
 
     public void DestroyEverything() {
-        // Clears the board objects, deactivates each remaining entity, and empties the bot and
-        // species maps.
+        // Clears the board objects, deactivates each remaining entity, and empties the bot,
+        // entity, spawn tile and species lists and the last generation's species.
         foreach (Transform child in instance.boardManager.boardHolder.transform) {
             Destroy(child.gameObject);
         }
@@ -309,7 +310,10 @@ public class GameManager : MonoBehaviour {
             }
         }
 
+        entities.Clear();
+        boardManager.spawnTiles.Clear();
         botManager.bots.Clear();
         speciesManager.species.Clear();
+        speciesManager.lastGenerationSpeciesFitnessSortingBlock = null;
     }
 }

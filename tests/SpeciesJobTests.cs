@@ -95,6 +95,11 @@ public class SpeciesJobTests : Play
         Assert.Equal(species, Game.speciesManager.species.Keys);
         Assert.Equal(kept, Game.speciesManager.species.Values.Select(s => s.fitnessSortingBlock.storedStats.Count));
         Assert.Contains(kept, k => k > 0);
+        // The board is laid again, so bots have a spawn tile to start on.
+        Do("frames 1");
+        Transform board = Find("Board").transform;
+        Assert.Equal(81, Enumerable.Range(0, board.childCount).Count(i => board.GetChild(i).GetComponent<TileObject>() != null));
+        Assert.True(Game.boardManager.spawnTiles.Single() != null);
     }
 
     [Fact]
@@ -125,5 +130,15 @@ public class SpeciesJobTests : Play
         Assert.Empty(Game.botManager.bots);
         Assert.Empty(Game.speciesManager.species);
         Assert.Equal(GameManager.GameMode.PAUSED, Game.gameMode);
+
+        // A new room without a spawn tile then runs with no bot, no species of the old run and,
+        // saved from the builder, no entity of the old run.
+        NewRoom("Empty");
+        Do("click Canvas/trainingRoomListPanel/contentPanel/1", "frames 30");
+        Assert.Empty(Game.botManager.bots);
+        Do("click Canvas/menuBarPanel/mainMenuBarLeftButton", "click " + left + "speciesListShowButton");
+        Assert.Equal(0, Find("Canvas/speciesListPanel/speciesListSelectScrollViewGameObject/contentPanel").transform.childCount);
+        Do("click Canvas/speciesListPanel/closeButton", "click Canvas/menuBarPanel/togglePlayButton", "click Canvas/levelBuilderSidebar/levelBuilderSaveButton");
+        Assert.Empty(TrainingRoomData.LoadFromLocal(Game.trainingRoomData.fileLoc).entities);
     }
 }
