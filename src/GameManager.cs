@@ -125,11 +125,13 @@ public class GameManager : MonoBehaviour {
 
     public void SetTrainingRoom(ChaosTrainerData.TrainingRoomBasicData trainingRoomBasicData) {
         // Besides loading the room, this pushes the room's brain config into a static field and
-        // its fitness config into the fitness manager, so later spawns and scoring use this room's
-        // settings.
+        // its fitness config into a fresh fitness manager, so later spawns and scoring use this
+        // room's settings and its counts and high score start from nothing.
         trainingRoomData = TrainingRoomData.LoadFromLocal(trainingRoomBasicData.fileLoc);
 
         CTBrainMaker.STATIC_brainMakerConfigData = trainingRoomData.brainMakerConfigData;
+        GameManager.instance.fitnessManager = new FitnessManager();
+        GameManager.instance.speciesManager.globalHighScore = 0;
         GameManager.instance.fitnessManager.fitnessManagerConfigData = trainingRoomData.fitnessManagerConfigData;
     }
 

@@ -131,11 +131,13 @@ public class SpeciesJobTests : Play
         Assert.Empty(Game.speciesManager.species);
         Assert.Equal(GameManager.GameMode.PAUSED, Game.gameMode);
 
-        // A new room without a spawn tile then runs with no bot, no species of the old run and,
-        // saved from the builder, no entity of the old run.
+        // A new room without a spawn tile then runs with no bot, fresh counts, no species of the
+        // old run and, saved from the builder, no entity of the old run.
+        Assert.NotEqual(0, Game.speciesManager.globalHighScore);
         NewRoom("Empty");
         Do("click Canvas/trainingRoomListPanel/contentPanel/1", "frames 30");
         Assert.Empty(Game.botManager.bots);
+        Assert.Contains("High Score: 0    Curr Generation: 0    Spawned this gen: 0 ", Text("Canvas/menuBarPanel/infoText"));
         Do("click Canvas/menuBarPanel/mainMenuBarLeftButton", "click " + left + "speciesListShowButton");
         Assert.Equal(0, Find("Canvas/speciesListPanel/speciesListSelectScrollViewGameObject/contentPanel").transform.childCount);
         Do("click Canvas/speciesListPanel/closeButton", "click Canvas/menuBarPanel/togglePlayButton", "click Canvas/levelBuilderSidebar/levelBuilderSaveButton");
