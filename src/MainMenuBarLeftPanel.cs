@@ -33,6 +33,10 @@ public class MainMenuBarLeftPanel : MonoBehaviour {
     }
     void BotBreedingPanelShowButtonClickEvent() {
         GameManager.instance.menuManager.HideOverlays();
+        //Two different species are needed
+        if(GameManager.instance.speciesManager.species.Count < 2) {
+            return;
+        }
         SpeciesObject speciesObject1 = null;
         SpeciesObject speciesObject2 = null;
         while(speciesObject1 == null || speciesObject2 == null) {

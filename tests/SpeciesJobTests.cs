@@ -1,6 +1,7 @@
 // Jobs 12 to 15 and 17: the left menu's species list, stats, breeding, save states and exit.
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -76,6 +77,12 @@ public class SpeciesJobTests : Play
         string output = Do("click Canvas/botBreedingPanel/breedButton");
         Assert.Contains(best.speciesObject.id + " - ", output);
         Assert.Contains(best.id + " - ", output);
+
+        // With one species left there is no second parent to pick, and nothing opens.
+        Game.speciesManager.species.Remove(parents[1].speciesObject.id);
+        Do("click Canvas/menuBarPanel/mainMenuBarLeftButton");
+        Assert.True(Task.Run(() => Do("click " + left + "botBreedingPanelShowButton")).Wait(10000));
+        Assert.False(Find("Canvas/botBreedingPanel").activeSelf);
     }
 
     [Fact]
