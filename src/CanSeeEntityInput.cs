@@ -1,6 +1,6 @@
 /*
- * Outputs 1 when a 2D raycast of length 3 along the bot's facing hits any collider, and 0
- * otherwise.
+ * Outputs 1 when a 2D raycast of length 3 along the bot's facing hits any collider but the bot's
+ * own, and 0 otherwise.
  */
 using UnityEngine;
 using mattmc3.dotmore.Collections.Generic;
@@ -24,7 +24,11 @@ public class CanSeeEntityInput : InputNeuron {
         newVector = newVector.Rotate( bot.entity.rigidbody2D.rotation);
 
         //Check if we can see any tiles
-        if (Physics2D.Raycast(bot.entity.transform.position, newVector, 3).collider == null) {
+        // The ray starts inside the bot's own collider, which is left out while it is cast.
+        bot.entity.boxCollider.enabled = false;
+        RaycastHit2D hit = Physics2D.Raycast(bot.entity.transform.position, newVector, 3);
+        bot.entity.boxCollider.enabled = true;
+        if (hit.collider == null) {
             return;
         }
 

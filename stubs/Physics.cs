@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Unity engine: plain 2D physics. Bodies move by their velocity and turn by their
- * angular velocity, slowed by drag; unrotated boxes that begin or keep overlapping send trigger or
- * collision messages to the scripts of both objects. There is no collision response.
+ * angular velocity, slowed by drag; enabled unrotated boxes that begin or keep overlapping send
+ * trigger or collision messages to the scripts of both objects. There is no collision response.
  */
 using System;
 using System.Collections.Generic;
@@ -32,7 +32,7 @@ namespace UnityEngine
         public void MoveRotation(float angle) => rotation = angle;
     }
 
-    public class Collider2D : Component
+    public class Collider2D : Behaviour
     {
         public bool isTrigger;
     }
@@ -117,7 +117,7 @@ namespace UnityEngine
 
         static List<BoxCollider2D> Colliders(IEnumerable<GameObject> objects)
         {
-            return objects.SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => !c.IsDead).ToList();
+            return objects.SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => !c.IsDead && c.enabled).ToList();
         }
 
         internal static void Step(float dt)

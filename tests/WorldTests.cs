@@ -108,6 +108,21 @@ public class WorldTests : Play
     }
 
     [Fact]
+    public void ABotSeesABoxAheadButNotItself()
+    {
+        BotController bot = RunningBot();
+        CanSeeEntityInput eye = new CanSeeEntityInput("eye") { bot = bot };
+        // Off the board, where no tile lies along the ray.
+        MoveTo(bot.entity, -5, 4);
+        bot.entity.rigidbody2D.rotation = 180;
+        eye.Evaluate();
+        Assert.Equal(0, eye.lastValue);
+        Game.boardManager.AddEntity("WoodenBox", new Vector3(-7, 4));
+        eye.Evaluate();
+        Assert.Equal(1, eye.lastValue);
+    }
+
+    [Fact]
     public void AHalfHealthyBotsHealthInputIsZero()
     {
         BotController bot = RunningBot();
