@@ -39,7 +39,7 @@ public class BotListScrollView : MonoBehaviour
             if (botControllerSingleButton != null)
             {
                 botControllerSingleButton.gameObject.SetActive(false);
-                Destroy(botControllerSingleButton);
+                Destroy(botControllerSingleButton.gameObject);
             }
         }
         botControllerSingleButtons.Clear();

@@ -28,7 +28,7 @@ public class SpeciesListSelectScrollView : MonoBehaviour {
         foreach (var speciesObjectButton in speciesObjectSingleButtons) {
             if (speciesObjectButton != null) {
                 speciesObjectButton.gameObject.SetActive(false);
-                Destroy(speciesObjectButton);
+                Destroy(speciesObjectButton.gameObject);
             }
         }
         speciesObjectSingleButtons.Clear();

@@ -59,6 +59,7 @@ public class RunJobTests : Play
 
         Do("click " + detail + "backButton");
         Assert.True(Find("Canvas/botListPanel").activeSelf);
+        Assert.Equal(Game.botManager.bots.Count, Find("Canvas/botListPanel/botListScrollView/contentPanel").transform.childCount);
         int bodyIndex = Enumerable.Range(0, board.childCount).First(i => board.GetChild(i).gameObject == bot.entity.gameObject);
         Do("press Board/" + bodyIndex + " 0 0");
         Assert.True(Find("Canvas/botDetailPanel").activeSelf);

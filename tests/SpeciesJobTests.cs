@@ -27,6 +27,9 @@ public class SpeciesJobTests : Play
         const string list = "Canvas/speciesListPanel/speciesListSelectScrollViewGameObject/contentPanel/";
         SpeciesObject best = Game.speciesManager.lastGenerationSpeciesFitnessSortingBlock.storedStats[0].speciesObject;
         Assert.Equal(best.id, Text(list + "0/speciesNameText"));
+        // Shown again, the list holds each species once.
+        Do("click Canvas/speciesListPanel/closeButton", "click Canvas/menuBarPanel/mainMenuBarLeftButton", "click " + left + "speciesListShowButton");
+        Assert.Equal(Game.speciesManager.species.Count, Find(list.TrimEnd('/')).transform.childCount);
 
         Do("click " + list + "0");
         Assert.Equal(best.id, Text("Canvas/speciesListPanel/speciesNameText"));
