@@ -205,6 +205,7 @@ public class BotNNetPanel : MonoBehaviour
 
             GameObject line = new GameObject("NeuronDep");
             line.transform.SetParent(neuronDisplayBoard.transform, false);
+            lines.Add(line);
 
             float weight = neuronDep.weight;
             if (weight < 0)

@@ -99,5 +99,6 @@ public class RunJobTests : Play
         Do("frames 1");
         Assert.True(line == null);
         Assert.Equal(links, Enumerable.Range(0, board.childCount).Count(i => board.GetChild(i).name == "Image(Clone)"));
+        Assert.Equal(links, Enumerable.Range(0, board.childCount).Count(i => board.GetChild(i).name == "NeuronDep"));
     }
 }
