@@ -123,7 +123,7 @@ public class CanSeeTileInput : InputNeuron {
 
     public override void PopulateRandom () {
         base.PopulateRandom();
-        int randomTileIndex = UnityEngine.Random.Range (0, GameManager.instance.prefabManager.tiles.Length - 1);
+        int randomTileIndex = UnityEngine.Random.Range (0, GameManager.instance.prefabManager.tiles.Length);
         TileObject randomTile = GameManager.instance.prefabManager.tiles [randomTileIndex].GetComponent<TileObject> ();
         // GetRealType strips "(Clone)" from board tiles, so comparing against the prefab name
         // matches placed instances.

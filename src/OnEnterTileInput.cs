@@ -47,7 +47,7 @@ public class OnEnterTileInput : InputNeuron {
 		public override void PopulateRandom () {
             base.PopulateRandom();
 
-            int randomTileIndex = UnityEngine.Random.Range (0, GameManager.instance.prefabManager.tiles.Length - 1);
+            int randomTileIndex = UnityEngine.Random.Range (0, GameManager.instance.prefabManager.tiles.Length);
             TileObject randomTile = GameManager.instance.prefabManager.tiles [randomTileIndex].GetComponent<TileObject> ();
             this.tileClass = randomTile.name;
         }

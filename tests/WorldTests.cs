@@ -123,6 +123,20 @@ public class WorldTests : Play
     }
 
     [Fact]
+    public void NewTileSensesChooseAmongEveryTile()
+    {
+        string[] tiles = Game.prefabManager.tiles.Select(t => t.name).OrderBy(n => n).ToArray();
+        string[] Chosen(System.Func<int, InputNeuron> make) => Enumerable.Range(0, 300).Select(i =>
+        {
+            InputNeuron sense = make(i);
+            sense.PopulateRandom();
+            return sense.ToData().Get("tileClass");
+        }).Distinct().OrderBy(n => n).ToArray();
+        Assert.Equal(tiles, Chosen(i => new CanSeeTileInput("eye" + i)));
+        Assert.Equal(tiles, Chosen(i => new OnEnterTileInput("feet" + i)));
+    }
+
+    [Fact]
     public void AHalfHealthyBotsHealthInputIsZero()
     {
         BotController bot = RunningBot();
