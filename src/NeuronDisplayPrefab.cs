@@ -35,10 +35,10 @@ public class NeuronDisplayPrefab : MonoBehaviour, IPointerEnterHandler, IPointer
     }
     void AddNeuronDep(NeuronDep neuronDep) {
         NeuronDisplayPrefab depNeuronDisplayPrefab = botNNetPanel.GetNeuronDisplayPrefabById(neuronDep.depNeuron.id);
-        var angle = Vector2.Angle(neuronDepPrefab.transform.position, this.transform.position);
+        var angle = Vector2.Angle(depNeuronDisplayPrefab.transform.position, this.transform.position);
         GameObject newDepPrefab = Instantiate(neuronDepPrefab, this.transform.position, Quaternion.Euler(new Vector3(0, 0, angle)));
         newDepPrefab.transform.SetParent(botNNetPanel.neuronDisplayBoard.transform, false);
-        var diff = neuronDepPrefab.transform.position - this.transform.position;
+        var diff = depNeuronDisplayPrefab.transform.position - this.transform.position;
         SpriteRenderer spriteRenderer = newDepPrefab.GetComponentInChildren<SpriteRenderer>();
         spriteRenderer.size = new Vector2(diff.magnitude, 10);
     }

@@ -27,7 +27,7 @@ public class UILineRenderer : MonoBehaviour
     public void DrawLine(Vector2 v1, Vector2 v2)
     {
         var line = GameObject.Instantiate(prefab, v2, Quaternion.identity);
-        line.transform.SetParent(prefab.transform, false);
+        line.transform.SetParent(transform, false);
         var comparison = v2 - v1;
         var rect = line.GetComponent<RectTransform>();
         rect.sizeDelta = new Vector2(comparison.magnitude / line.GetComponent<Image>().canvas.scaleFactor, width);
