@@ -56,7 +56,7 @@ public class SpeciesJobTests : Play
     }
 
     [Fact]
-    public void BreedingShowsTwoParentsGenesSideBySideScrolledTogetherAndBreedsAChild()
+    public async Task BreedingShowsTwoParentsGenesSideBySideScrolledTogetherAndBreedsAChild()
     {
         RunTwoSpecies();
         Do("click " + left + "botBreedingPanelShowButton");
@@ -84,7 +84,7 @@ public class SpeciesJobTests : Play
         // With one species left there is no second parent to pick, and nothing opens.
         Game.speciesManager.species.Remove(parents[1].speciesObject.id);
         Do("click Canvas/menuBarPanel/mainMenuBarLeftButton");
-        Assert.True(Task.Run(() => Do("click " + left + "botBreedingPanelShowButton")).Wait(10000));
+        await Task.Run(() => Do("click " + left + "botBreedingPanelShowButton")).WaitAsync(System.TimeSpan.FromSeconds(10));
         Assert.False(Find("Canvas/botBreedingPanel").activeSelf);
     }
 
