@@ -56,7 +56,7 @@ public class BotBreedingPanel : MonoBehaviour
             if (botBreedingButton != null)
             {
                 botBreedingButton.gameObject.SetActive(false);
-                Destroy(botBreedingButton);
+                Destroy(botBreedingButton.gameObject);
             }
         }
         buttons.Clear();

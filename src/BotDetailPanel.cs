@@ -95,6 +95,7 @@ public class BotDetailPanel : MonoBehaviour
             if (debugLine != null)
             {
                 debugLine.gameObject.SetActive(false);
+                Destroy(debugLine.GetComponent<LineRenderer>().material);
                 Destroy(debugLine);
             }
         }

@@ -299,8 +299,8 @@ public class GameManager : MonoBehaviour {
     }
 
     public void DestroyEverything() {
-        // Clears the board objects, deactivates each remaining entity, and empties the bot,
-        // entity, spawn tile and species lists and the last generation's species.
+        // Clears the board objects, deactivates and destroys each remaining entity's object, and
+        // empties the bot, entity, spawn tile and species lists and the last generation's species.
         foreach (Transform child in instance.boardManager.boardHolder.transform) {
             Destroy(child.gameObject);
         }
@@ -308,7 +308,7 @@ public class GameManager : MonoBehaviour {
         foreach (EntityObject entity in entities.Values) {
             if (entity != null) {
                 entity.gameObject.SetActive(false);
-                Destroy(entity);
+                Destroy(entity.gameObject);
             }
         }
 

@@ -28,7 +28,7 @@ public class TrainingRoomStateManagmentPanel : MonoBehaviour
             if (saveStateButton != null)
             {
                 saveStateButton.gameObject.SetActive(false);
-                Destroy(saveStateButton);
+                Destroy(saveStateButton.gameObject);
             }
         }
         saveStateButtons.Clear();
