@@ -15,7 +15,7 @@ public class DebugInput : InputNeuron {
             _lastValue = score;
 	}
 
-        public NNetData.NeuronData ToData() {
+        public override NNetData.NeuronData ToData() {
             NNetData.NeuronData neuronData = base.ToData ();
             neuronData.Set ("score", score.ToString ());
             return neuronData;
