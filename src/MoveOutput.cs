@@ -29,9 +29,9 @@ public class MoveOutput : OutputNeuron {
             }
         }
         else {
-            // The multiplication happens before the subtraction: with speed 2, a score of 0.5
-            // gives 1 and a score of 1 gives 3.
-            xSpeed = speed * (score * 2) - 1;
+            // The score is turned into -1 to 1 first: with speed 2, a score of 0.5 gives 0, a
+            // score of 1 gives 2 and a score of 0 gives -2.
+            xSpeed = speed * ((score * 2) - 1);
         }
 
         float ySpeed = 0;

@@ -78,7 +78,7 @@ public class NetTests : Play
         Assert.Equal(sigmoid(2), first.lastValue, 5);
         Assert.Equal(sigmoid(sigmoid(2)), second.lastValue, 5);
         Assert.Equal(sigmoid(second.lastValue), move.lastValue, 5);
-        Assert.Equal(2 * (move.lastValue * 2) - 1, bot.entity.rigidbody2D.velocity.magnitude, 4);
+        Assert.Equal(2 * ((move.lastValue * 2) - 1), bot.entity.rigidbody2D.velocity.magnitude, 4);
     }
 
     [Fact]
