@@ -103,8 +103,9 @@ public class SpeciesStatsPanel : MonoBehaviour
 
         float yRange = maxScore - minScore;
         
-        xInc = (rectTransform.rect.width - 50) * 0.75f / maxGeneration;
-        yInc = (rectTransform.rect.height - 50) / yRange;
+        // A generation and a score range of 0 are drawn as 1, so the steps stay finite.
+        xInc = (rectTransform.rect.width - 50) * 0.75f / Mathf.Max(maxGeneration, 1);
+        yInc = (rectTransform.rect.height - 50) / Mathf.Max(yRange, 1);
         xOffset = (int)Mathf.Round(rectTransform.rect.width * 0.25f) + 10;
 
         DrawZeroLine();
