@@ -56,7 +56,7 @@ public class BotNNetPanel : MonoBehaviour
         rectTransform = (RectTransform)neuronDisplayBoard.transform;
 
         neuronXSpacing = (rectTransform.rect.width - 100) / (2 + hiddenLayerCount);
-        neuronYSpacing = (rectTransform.rect.height - 100) / ( ((ICollection<KeyValuePair<string, InputNeuron>>)botController.nNet.inputNeurons).Count );
+        neuronYSpacing = (rectTransform.rect.height - 100) / ( botController.nNet.inputNeurons.Count );
 
         // Walk through the model and generate the neurons.
         foreach (BaseNeuron neuron in botController.nNet.neurons.Values){

@@ -57,7 +57,7 @@ public abstract class EntityObject : MonoBehaviour, ICTGameObject {
 
 		var shadowObject = GameManager.instance.prefabManager.shadowObject;
 
-		var shadowGameObject = Instantiate( shadowObject, transform.position, Quaternion.identity ) as GameObject;
+		var shadowGameObject = Instantiate( shadowObject, transform.position, Quaternion.identity );
 		var shadowObjectCript = shadowGameObject.GetComponent<ShadowObject>();
 
 

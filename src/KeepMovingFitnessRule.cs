@@ -35,7 +35,7 @@ public class KeepMovingFitnessRule : BotFitnessController.BotFitnessRule {
 			return null;
 		}
 
-		selfPlayer.ChangeHealth( ( -1 ) * ( int ) numberOfTimeStepsStuck );
+		selfPlayer.ChangeHealth( ( -1 ) * numberOfTimeStepsStuck );
 
 		BotFitnessController.BotFitnessScoreEvent botFitnessScoreEvent = new BotFitnessController.BotFitnessScoreEvent();
 		botFitnessScoreEvent.notes = "Has not moved in " + numberOfTimeStepsStuck + " ticks";

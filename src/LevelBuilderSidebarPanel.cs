@@ -56,7 +56,7 @@ public class LevelBuilderSidebarPanel : MonoBehaviour {
     }
     public void AddGameObject(GameObject gameObjectPrefab, string gameObjectType) {
         //Initialize the button
-        GameObject newButton = Instantiate (buttonPrefab) as GameObject;
+        GameObject newButton = Instantiate (buttonPrefab);
         newButton.transform.SetParent (null);
         newButton.SetActive (true);
         //Add Button to Content

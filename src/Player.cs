@@ -147,7 +147,7 @@ public class Player : EntityObject {
 			return;
 		}
 
-		GameObject scoreEventObject = Instantiate( GameManager.instance.prefabManager.scoreEventText ) as GameObject;
+		GameObject scoreEventObject = Instantiate( GameManager.instance.prefabManager.scoreEventText );
 		scoreEventObject.transform.SetParent(null);
 		
 		scoreEventObject.SetActive( true );

@@ -48,7 +48,7 @@ public class ScoreEventText : MonoBehaviour {
         
         Color scaledColor = scoreText.color;
         // With maxAgeSeconds of 2, alpha is 0.5 at one second and reaches 0 at two.
-        scaledColor.a = 1 - (ageSeconds / (float)maxAgeSeconds);
+        scaledColor.a = 1 - (ageSeconds / maxAgeSeconds);
         scoreText.color = scaledColor;
     }
 }
