@@ -60,7 +60,7 @@ public class BotNNetPanel : MonoBehaviour
 
         // Walk through the model and generate the neurons.
         foreach (BaseNeuron neuron in botController.nNet.neurons.Values){
-            NeuronDisplayPrefab thisNeuronDisplayPrefab = InitNeuron(neuron);
+            InitNeuron(neuron);
         }
 
         UpdateNeuronDeps();

@@ -12,7 +12,6 @@ public class TrainingRoomEditPanel : MonoBehaviour
 
     void Start()
     {
-        Button btn = trainingRoomSaveButton.GetComponent<Button>();
         trainingRoomSaveButton.onClick.AddListener(TrainingRoomSaveButtonClick);
     }
 

@@ -16,7 +16,6 @@ public class TrainingRoomListPanel : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Button btn = trainingRoomNewButton.GetComponent<Button>();
         trainingRoomNewButton.onClick.AddListener(TrainingRoomNewButtonClickEvent);
         trainingRoomImportButton.onClick.AddListener(TrainingRoomImportButtonClickEvent);
     }

@@ -28,7 +28,6 @@ public class WoodenBoxEntity : EntityObject {
 			if ( ( ( Vector2 ) ( worldEvent.tileObject.transform.position - this.transform.position ) ).magnitude < 0.5 ) {
 				rigidbody2D.bodyType = RigidbodyType2D.Kinematic;
 				boxCollider.isTrigger = true;
-				Vector3 newPosition = Vector3.MoveTowards( rigidbody2D.position, worldEvent.tileObject.gameObject.transform.position, 100f );
 				rigidbody2D.MovePosition( worldEvent.tileObject.gameObject.transform.position );
 				rigidbody2D.velocity = new Vector2( 0, 0 );
 				rigidbody2D.angularVelocity = 0;
