@@ -132,10 +132,10 @@ public class BoardManager : MonoBehaviour
         // that same shared instance.
         var data = GameManager.instance.trainingRoomData;
         data.tiles = new List<TrainingRoomData.Tile>();
-        foreach (var gridLists in grid.Keys)
-        foreach (var gridColumns in grid[gridLists].Keys)
+        foreach (var x in grid.Keys)
+        foreach (var y in grid[x].Keys)
         {
-            var tile = grid[gridLists][gridColumns];
+            var tile = grid[x][y];
             if (tile != null)
             {
                 data.tiles.Add(tile.ToTileData());

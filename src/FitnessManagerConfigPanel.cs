@@ -107,9 +107,9 @@ public class FitnessManagerConfigPanel : MonoBehaviour
 
         // This iterates the config list directly, so the list must not be changed while the
         // rebuild runs.
-        foreach (FitnessManagerConfigData.BotFitnessRuleData profession in GameManager.instance.trainingRoomData.fitnessManagerConfigData.botFitnessRules)
+        foreach (FitnessManagerConfigData.BotFitnessRuleData botFitnessRule in GameManager.instance.trainingRoomData.fitnessManagerConfigData.botFitnessRules)
         {
-            AddBotFitnessRuleButton(profession);
+            AddBotFitnessRuleButton(botFitnessRule);
         }
     }
 
@@ -145,7 +145,7 @@ public class FitnessManagerConfigPanel : MonoBehaviour
 
         // A new rule starts as a TILE_ENTER event with an empty tile filter and a score effect of
         // 1.
-        FitnessManagerConfigData.BotFitnessRuleData newProfession = new FitnessManagerConfigData.BotFitnessRuleData
+        FitnessManagerConfigData.BotFitnessRuleData newBotFitnessRule = new FitnessManagerConfigData.BotFitnessRuleData
         {
             eventType = "TILE_ENTER",
             tileFilterData = new TileFilterData { tileTypes = new List<string>() },
@@ -154,10 +154,10 @@ public class FitnessManagerConfigPanel : MonoBehaviour
 
         // The rule goes into the config at once but is not written to disk until the form saves or
         // another save path runs.
-        GameManager.instance.trainingRoomData.fitnessManagerConfigData.botFitnessRules.Add(newProfession);
+        GameManager.instance.trainingRoomData.fitnessManagerConfigData.botFitnessRules.Add(newBotFitnessRule);
 
         UpdateButtons();
-        botFitnessRuleEditForm.Setup(newProfession);
+        botFitnessRuleEditForm.Setup(newBotFitnessRule);
         botFitnessRuleEditForm.gameObject.SetActive(true);
     }
 

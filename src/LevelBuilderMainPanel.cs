@@ -124,27 +124,27 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
             }
 
             float yMin = lastPreviewVector.y;
-            float height = endPos.y;
+            float yMax = endPos.y;
             if (lastPreviewVector.y > endPos.y)
             {
                 yMin = endPos.y;
-                height = lastPreviewVector.y;
+                yMax = lastPreviewVector.y;
             }
-            if (height - yMin < 1)
+            if (yMax - yMin < 1)
             {
-                height = yMin + 1f;
+                yMax = yMin + 1f;
             }
 
             // Tiles
-            for (float yy = xMin; yy <  xMax; yy++)
+            for (float x = xMin; x <  xMax; x++)
             {
-                for (float xx = yMin; xx < height; xx++)
+                for (float y = yMin; y < yMax; y++)
                 {
                     string objectName = GameManager.instance.menuManager.levelBuilderSidebar.levelBuilderGameObjectSelectButton.gameObjectPrefab.name;
                     GameObject obj = GameManager.instance.prefabManager.GetTile(objectName);
 
                     // Each preview clone is placed at z 1 and parented under the board holder.
-                    GameObject prev = GameObject.Instantiate(obj, new Vector3(yy, xx, 1), Quaternion.identity);
+                    GameObject prev = GameObject.Instantiate(obj, new Vector3(x, y, 1), Quaternion.identity);
                     prev.transform.SetParent(GameManager.instance.boardManager.boardHolder);
                     previewGameObjects.Add(prev);
                 }

@@ -42,14 +42,14 @@ public class TileEnterFitnessRule : BotFitnessController.BotFitnessRule {
 		if ( botFitnessRuleData.tileFilterData.uniqueObjects ) {
 			// Tiles are told apart by their position written as "x,y", so each spot counts once
 			// for this rule.
-			string x = "" + worldEvent.tileObject.gameObject.transform.position.x + "," + worldEvent.tileObject.gameObject.transform.position.y;
-			if ( tilesTouched.Contains( x ) ) {
+			string tilePosition = "" + worldEvent.tileObject.gameObject.transform.position.x + "," + worldEvent.tileObject.gameObject.transform.position.y;
+			if ( tilesTouched.Contains( tilePosition ) ) {
 				return null;
 			}
 
 			// The spot is recorded before the type check, so a tile of an unlisted type is also
 			// marked as touched.
-			tilesTouched.Add( x );
+			tilesTouched.Add( tilePosition );
 		}
 
 		if ( !botFitnessRuleData.tileFilterData.TestTile( 
