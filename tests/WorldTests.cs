@@ -1,4 +1,4 @@
-// Job 18: the world's rules during a run, on the board that the builder lays out.
+// The world's rules during a run, on the board that the builder lays out.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 12 to 15 and 17: the left menu's species list, stats, breeding, save states and exit.
+// The left menu's species list, stats, breeding, save states and exit.
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SpeciesJobTests : Play
+public class SpeciesTests : Play
 {
     const string left = "Canvas/mainMenuBarLeftPanel/";
 

@@ -1,10 +1,10 @@
-// Jobs 6, 8 and 9: running a room, the bot list and detail, and a bot's net.
+// Running a room, the bot list and detail, and a bot's net.
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RunJobTests : Play
+public class RunTests : Play
 {
     const string detail = "Canvas/botDetailPanel/";
 

@@ -1,8 +1,8 @@
-// Jobs 10, 11 and 16: a room's settings, brain settings and fitness settings.
+// A room's settings, brain settings and fitness settings.
 using System.Linq;
 using Xunit;
 
-public class SettingsJobTests : Play
+public class SettingsTests : Play
 {
     const string brain = "Canvas/brainMakerPanel/";
     const string fitness = "Canvas/fitnessManagerConfigPanel/";

@@ -1,10 +1,10 @@
-// Jobs 5 and 7: the level builder, and switching between building and running.
+// The level builder, and switching between building and running.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BuilderJobTests : Play
+public class BuilderTests : Play
 {
     void EditNewRoom()
     {

@@ -1,11 +1,11 @@
-// Jobs 1 to 4: the start, the room list, a new room and an import.
+// The start, the room list, a new room and an import.
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class StartJobTests : Play
+public class StartTests : Play
 {
     string SaveFile => Path.Combine(dataPath, "save_data", "chaos_trainer.json");
 
