@@ -46,10 +46,10 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
         // The mode string must be one of the two cases; any other value throws every frame.
         switch (GameManager.instance.menuManager.levelBuilderSidebar.mode)
         {
-            case "PLACE_OBJECT":
+            case LevelBuilderSidebarPanel.LevelBuilderMode.PLACE_OBJECT:
                 PlaceObjectUpdate();
                 break;
-            case "MOVE_CAMERA":
+            case LevelBuilderSidebarPanel.LevelBuilderMode.MOVE_CAMERA:
                 break;
             default:
                 throw new Exception("Invalid LevelBuilderMode: " + GameManager.instance.menuManager.levelBuilderSidebar.mode);
@@ -176,10 +176,10 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
     {
         switch (GameManager.instance.menuManager.levelBuilderSidebar.mode)
         {
-            case "PLACE_OBJECT":
+            case LevelBuilderSidebarPanel.LevelBuilderMode.PLACE_OBJECT:
                 PlaceObjectOnPonterDown(eventData);
                 break;
-            case "MOVE_CAMERA":
+            case LevelBuilderSidebarPanel.LevelBuilderMode.MOVE_CAMERA:
                 break;
             default:
                 throw new Exception("Invalid LevelBuilderMode: " + GameManager.instance.menuManager.levelBuilderSidebar.mode);
@@ -200,10 +200,10 @@ public class LevelBuilderMainPanel : MonoBehaviour, IPointerDownHandler, IPointe
     {
         switch (GameManager.instance.menuManager.levelBuilderSidebar.mode)
         {
-            case "PLACE_OBJECT":
+            case LevelBuilderSidebarPanel.LevelBuilderMode.PLACE_OBJECT:
                 PlaceObjectPointerUp(eventData);
                 break;
-            case "MOVE_CAMERA":
+            case LevelBuilderSidebarPanel.LevelBuilderMode.MOVE_CAMERA:
                 break;
             default:
                 throw new Exception("Invalid LevelBuilderMode: " + GameManager.instance.menuManager.levelBuilderSidebar.mode);

@@ -22,10 +22,10 @@ public class MenuBarPanel : MonoBehaviour {
 		GameManager.instance.menuManager.HideOverlays ();
 		switch (GameManager.instance.gameMode) {
 			
-			case "TRAINING_ROOM_LEVEL_BUILDER":
+			case GameManager.GameMode.TRAINING_ROOM_LEVEL_BUILDER:
 				GameManager.instance.RunTrainingRoom ();
 				break;
-			case "TRAINING_ROOM_SIMULATION_RUN":
+			case GameManager.GameMode.TRAINING_ROOM_SIMULATION_RUN:
 				GameManager.instance.EditTrainingRoom ();
 				break;
 			

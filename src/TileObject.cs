@@ -43,9 +43,9 @@ public class TileObject : MonoBehaviour, ICTGameObject {
     protected void OnMouseDown()
     {
         switch(GameManager.instance.gameMode) {
-            case "TRAINING_ROOM_LEVEL_BUILDER":
+            case GameManager.GameMode.TRAINING_ROOM_LEVEL_BUILDER:
             break;
-            case "TRAINING_ROOM_SIMULATION_RUN":
+            case GameManager.GameMode.TRAINING_ROOM_SIMULATION_RUN:
             break;
         }
     }
