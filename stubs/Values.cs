@@ -79,8 +79,8 @@ namespace UnityEngine
         {
             get
             {
-                float zz = (float)(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (y * y + z * z)) * Mathf.Rad2Deg);
-                return new Vector3(0, 0, zz < 0 ? zz + 360 : zz);
+                float degrees = (float)(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (y * y + z * z)) * Mathf.Rad2Deg);
+                return new Vector3(0, 0, degrees < 0 ? degrees + 360 : degrees);
             }
         }
 
