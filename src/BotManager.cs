@@ -26,14 +26,13 @@ public class BotManager : MonoBehaviour
 
     public void Tick()
     {
-        ICollection<string> _keys = bots.Keys;
-        foreach (string _key in _keys)
+        foreach (string botId in bots.Keys)
         {
             // Bots without an entity, such as one whose entity was cleared at respawn, stay
             // registered but are skipped.
-            if (bots[_key].HasAttachedEntity())
+            if (bots[botId].HasAttachedEntity())
             {
-                bots[_key].Tick();
+                bots[botId].Tick();
             }
         }
     }
